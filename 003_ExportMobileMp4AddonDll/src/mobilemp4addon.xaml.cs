@@ -95,7 +95,7 @@ namespace ExportMobileMp4AddonDll
                 SaveEngine.m_ExportComputermp4Engine.SetVideoFormatHeight(nHeight);
 
                 //Update the video settings...
-                string str = Resources.ExportMobileMp4AddonDllVideoText;
+                string str = Properties.Resources.ExportMobileMp4AddonDllVideoText;
                 str += nWidth.ToString() + " x " + nHeight.ToString();
 
                 uint uiWidth169, uiHeight169;
@@ -208,7 +208,7 @@ namespace ExportMobileMp4AddonDll
                 SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out uiHeight);
                 SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uiWidth);
 
-                string str = Resources.ExportMobileMp4AddonDllVideoText;
+                string str = Properties.Resources.ExportMobileMp4AddonDllVideoText;
                 // Zero digits give sizes like "320", then two digits give the rate, for example
                 // "Video: 320 x 240, 30.00fps".
                 m_NumberFormatInfo.NumberDecimalDigits = 0;
@@ -225,7 +225,7 @@ namespace ExportMobileMp4AddonDll
                 // use.
                 m_NumberFormatInfo.NumberDecimalDigits = 2;
                 str += fFrameRate.ToString("f", m_NumberFormatInfo);
-                str += Resources.ExportMobileMp4AddonDllfpsText;
+                str += Properties.Resources.ExportMobileMp4AddonDllfpsText;
                 VideoSettingLabel.Text = str;
 
                 //Notify the host to recalulate the estimate file size...
@@ -264,13 +264,13 @@ namespace ExportMobileMp4AddonDll
             switch (uiChannel)
             {
                 case 1:
-                    strChannel = Resources.ExportMobileMp4AddonDllMonoText;
+                    strChannel = Properties.Resources.ExportMobileMp4AddonDllMonoText;
                     break;
                 case 2:
-                    strChannel = Resources.ExportMobileMp4AddonDllStereoText;
+                    strChannel = Properties.Resources.ExportMobileMp4AddonDllStereoText;
                     break;
                 default:
-                    strChannel = Resources.ExportMobileMp4AddonDllUnknownText;
+                    strChannel = Properties.Resources.ExportMobileMp4AddonDllUnknownText;
                     break;
             }
 
@@ -278,13 +278,13 @@ namespace ExportMobileMp4AddonDll
             float fkHz = (float)(uiSampRate / 1000.0f);
 
             // The rate uses the shared 2-digit format, for example "30.00".
-            strVideo = (Resources.ExportMobileMp4AddonDllVideoText + uiWidth.ToString() +
-                " x " + uiHeight.ToString() + ", " + fFrameRate.ToString("f", m_NumberFormatInfo) + Resources.ExportMobileMp4AddonDllfpsText);
+            strVideo = (Properties.Resources.ExportMobileMp4AddonDllVideoText + uiWidth.ToString() +
+                " x " + uiHeight.ToString() + ", " + fFrameRate.ToString("f", m_NumberFormatInfo) + Properties.Resources.ExportMobileMp4AddonDllfpsText);
 
             // One digit for kHz, for example 44100 shows "44.1" and 48000 shows "48.0", then back
             // to 2 for others.
             m_NumberFormatInfo.NumberDecimalDigits = 1;
-            strAudio = (Resources.ExportMobileMp4AddonDllAudioText + fkHz.ToString("f", m_NumberFormatInfo) + Resources.ExportMobileMp4AddonDllKHzText + strChannel);
+            strAudio = (Properties.Resources.ExportMobileMp4AddonDllAudioText + fkHz.ToString("f", m_NumberFormatInfo) + Properties.Resources.ExportMobileMp4AddonDllKHzText + strChannel);
             m_NumberFormatInfo.NumberDecimalDigits = 2;
 
             VideoSettingLabel.Text = strVideo;

@@ -7,6 +7,11 @@ namespace ExportWebTabDll
         #region Interop functions
 
         /// <summary>
+        /// Virtual-key code of the Caps Lock key.
+        /// </summary>
+        internal const int VK_CAPITAL = 0x14;
+
+        /// <summary>
         /// High bit set means key down; low bit means toggled.
         /// </summary>
         [DllImport("User32.dll", EntryPoint = "GetKeyState", CharSet = CharSet.Auto)]

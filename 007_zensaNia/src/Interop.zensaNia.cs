@@ -1,6 +1,40 @@
 namespace zensaNia {
 
     /// <summary>
+    /// The engine's main COM interface. No caller uses a member through it, so it declares none.
+    /// </summary>
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FDual | global::System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
+    public interface IMVCoordinator {
+    }
+
+    /// <summary>
+    /// The coclass interface of MVCoordinatorClass.
+    /// </summary>
+    [global::System.Runtime.InteropServices.CoClassAttribute(typeof(MVCoordinatorClass))]
+    public interface MVCoordinator : IMVCoordinator, _IMVCoordinatorEvents_Event {
+    }
+
+    /// <summary>
+    /// The engine's event interface. Its IID is the one _IMVCoordinatorEvents_EventProvider.Init
+    /// passes to FindConnectionPoint.
+    /// </summary>
+    [global::System.Runtime.InteropServices.ComImportAttribute()]
+    [global::System.Runtime.InteropServices.GuidAttribute("EC0E0260-4799-4FD7-9E72-3A192F5B50B4")]
+    [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
+    public interface _IMVCoordinatorEvents {
+    }
+
+    /// <summary>
+    /// The managed event interface of _IMVCoordinatorEvents, served by
+    /// _IMVCoordinatorEvents_EventProvider.
+    /// </summary>
+    [global::System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(_IMVCoordinatorEvents), typeof(_IMVCoordinatorEvents_EventProvider))]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+    public interface _IMVCoordinatorEvents_Event {
+    }
+
+    /// <summary>
     /// With ClassInterfaceType.None, COM clients reach this class only through the event interface
     /// it implements.
     /// </summary>
