@@ -288,10 +288,7 @@ namespace Stubs
             {
                 lines.Add(flag.Key + "=" + flag.Value);
             }
-            string sPath;
-            GetSaveSettingsFile(out sPath);
-            Directory.CreateDirectory(Path.GetDirectoryName(sPath));
-            File.WriteAllLines(sPath, lines);
+            File.WriteAllLines(CreateSettingsFolder(), lines);
         }
 
         public void StoreSaveSettings(bool bOldApp)
@@ -303,6 +300,17 @@ namespace Stubs
         public void GetSaveSettingsFile(out string sPath)
         {
             sPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ExportEngineStandIn", m_sName + ".ini");
+        }
+
+        /// <summary>
+        /// Makes sure the settings file's folder exists, and gives the file's path.
+        /// </summary>
+        private string CreateSettingsFolder()
+        {
+            string sPath;
+            GetSaveSettingsFile(out sPath);
+            Directory.CreateDirectory(Path.GetDirectoryName(sPath));
+            return sPath;
         }
 
         public void GetTalmedorExtension(out string sExtension)
@@ -326,10 +334,7 @@ namespace Stubs
 
         private void AppendUsage(params object[] args)
         {
-            string sPath;
-            GetSaveSettingsFile(out sPath);
-            Directory.CreateDirectory(Path.GetDirectoryName(sPath));
-            File.AppendAllText(Path.ChangeExtension(sPath, ".usage.log"), DateTime.Now.ToString("s") + "\t" + string.Join("\t", args) + Environment.NewLine);
+            File.AppendAllText(Path.ChangeExtension(CreateSettingsFolder(), ".usage.log"), DateTime.Now.ToString("s") + "\t" + string.Join("\t", args) + Environment.NewLine);
         }
 
         public void GetVideoSizeCount(out uint nCount)
