@@ -76,9 +76,17 @@ namespace AddonHost
             return addon.GetType().GetMethod(sMethod) != null;
         }
 
+        /// <summary>
+        /// The panel inside the UserControl that a tab holds.
+        /// </summary>
+        private static AddonUserControl AddonOf(TabItem tab)
+        {
+            return (AddonUserControl)((UserControl)tab.Content).Content;
+        }
+
         private AddonUserControl CurrentAddon()
         {
-            return (AddonUserControl)((UserControl)((TabItem)TabAddons.SelectedItem).Content).Content;
+            return AddonOf((TabItem)TabAddons.SelectedItem);
         }
 
         /// <summary>
@@ -126,7 +134,7 @@ namespace AddonHost
         {
             foreach (TabItem tab in TabAddons.Items)
             {
-                ((dynamic)((UserControl)tab.Content).Content).SetTalmedorAspectInfo(GetAspect());
+                ((dynamic)AddonOf(tab)).SetTalmedorAspectInfo(GetAspect());
             }
             ShowEstimate();
         }
@@ -135,7 +143,7 @@ namespace AddonHost
         {
             foreach (TabItem tab in TabAddons.Items)
             {
-                ((dynamic)((UserControl)tab.Content).Content).SetTotalTalmedorDuration(GetDuration());
+                ((dynamic)AddonOf(tab)).SetTotalTalmedorDuration(GetDuration());
             }
             ShowEstimate();
         }
