@@ -1,7 +1,7 @@
 namespace zensaNia {
 
     /// <summary>
-    /// The engine's main COM interface. No caller uses a member through it, so it declares none.
+    /// The engine's default COM interface. Its IID is not in the tree, so it declares no members.
     /// </summary>
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FDual | global::System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IMVCoordinator {
