@@ -12,8 +12,8 @@ namespace ExportComputerAVIAddonDll
     public partial class AdvanceSettings : Dialog
     {
         /// <summary>
-        /// The panel reads this after ShowDialog returns. Selection changes and Default only ever
-        /// set it to true; nothing clears it after construction.
+        /// The panel reads this after ShowDialog returns. Selection changes and Default set it to
+        /// true; the window-loaded handler clears it after filling the combos.
         /// </summary>
         public bool _blSettingChanged = false;
 
@@ -42,6 +42,8 @@ namespace ExportComputerAVIAddonDll
             FillVideoFrameSizeCombo();
             FillVideoCompressorCombo();
 
+            // Filling the combos raises SelectionChanged, which is not a change by the user.
+            _blSettingChanged = false;
         }
 
 

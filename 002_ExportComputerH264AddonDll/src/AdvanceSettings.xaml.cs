@@ -39,7 +39,8 @@ namespace ExportComputerH264AddonDll
             }
             uint uSelectedIndex;
             SaveEngine.m_ExportComputerH264Engine.GetSelectedVideoSize(out uSelectedIndex);
-            // Setting the index from code can also raise SelectionChanged, which sets blIsChanged.
+            // Setting the index from code can also raise SelectionChanged, which sets blIsChanged;
+            // OnWindowLoaded clears it after the fill.
             ComboFrameSizeRate.SelectedIndex = (int)uSelectedIndex;
         }
 
@@ -49,6 +50,7 @@ namespace ExportComputerH264AddonDll
             // selection come from them.
             SaveEngine.m_ExportComputerH264Engine.LoadAdvancedSetting();
             FillComboFrameSizeRate();
+            blIsChanged = false;
         }
 
         /// <summary>
@@ -56,7 +58,7 @@ namespace ExportComputerH264AddonDll
         /// </summary>
         private void OnDefaultClicked(object sender, RoutedEventArgs e)
         {
-            // The flag only goes from false to true and is never reset.
+            // The flag only goes from false to true once the window is loaded.
             if (blIsChanged == false)
             {
                 blIsChanged = true;

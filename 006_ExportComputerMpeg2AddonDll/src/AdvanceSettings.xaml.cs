@@ -54,6 +54,8 @@ namespace ExportComputerMpeg2AddonDll
             SaveEngine.m_ExportComputerMpeg2Engine.LoadAdvancedSetting();
 
             FillComboFrameSizeRate();
+            // The fill's own selection is not a change by the user.
+            blIsChanged = false;
         }
 
 

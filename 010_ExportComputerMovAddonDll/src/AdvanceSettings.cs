@@ -16,8 +16,8 @@ namespace ExportComputerMovAddonDll
     public partial class AdvanceSettings : Dialog
     {
         /// <summary>
-        /// Public so the panel can read it after ShowDialog returns. Once set to true, it is never
-        /// cleared.
+        /// Public so the panel can read it after ShowDialog returns. OnWindowLoaded clears it after
+        /// the fill; once set to true after that, it is never cleared.
         /// </summary>
         public bool blIsChanged;
         /// <summary>
@@ -57,6 +57,8 @@ namespace ExportComputerMovAddonDll
             FillComboFrameRate();
             FillComboAudioCompression();
             FillComboSampleRate();
+            // The fill's own selections are not changes by the user.
+            blIsChanged = false;
         }
 
 
