@@ -45,8 +45,8 @@ namespace ExportMobileMp4AddonDll
             //First read current seetings...
             uint uiWidth = 640, uiHeight = 480;
 
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out uiHeight);
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uiWidth);
+            SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatHeight(out uiHeight);
+            SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatWidth(out uiWidth);
 
             Single fFrameRate = 15;
 
@@ -84,7 +84,7 @@ namespace ExportMobileMp4AddonDll
             FrameRateCombo.Items.Add("30.00");
 
             fFrameRate = 15;
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
+            SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatFrameRate(out fFrameRate);
             // Only an exact 30 selects 30.00; every other rate shows 15.00.
             if (30 == fFrameRate)
                 FrameRateCombo.SelectedIndex = 1;
@@ -171,11 +171,11 @@ namespace ExportMobileMp4AddonDll
                 fFrameRate = 30;
 
             //Set video format in MP4 Library...
-            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatWidth(uiWidth);
-            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatHeight(uiHeight);
-            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatFrameRate(fFrameRate);
+            SaveEngine.m_ExportMobileMp4Engine.SetVideoFormatWidth(uiWidth);
+            SaveEngine.m_ExportMobileMp4Engine.SetVideoFormatHeight(uiHeight);
+            SaveEngine.m_ExportMobileMp4Engine.SetVideoFormatFrameRate(fFrameRate);
             // Stores with false here, whatever the host version passed to the add-on control.
-            SaveEngine.m_ExportComputermp4Engine.StoreSaveSettings(false);
+            SaveEngine.m_ExportMobileMp4Engine.StoreSaveSettings(false);
             m_bSettingChanged = true;
 
             Close();

@@ -70,7 +70,7 @@ namespace ExportMobileMp4AddonDll
             m_nAspectRatio = nARInfo;
 
             // The engine gets the new aspect type before its defaults are read below.
-            SaveEngine.m_ExportComputermp4Engine.SetAspectRatioType((uint)m_nAspectRatio);
+            SaveEngine.m_ExportMobileMp4Engine.SetAspectRatioType((uint)m_nAspectRatio);
 
             //Update WideScreen Tips
             UpdateWideScreenTips();
@@ -82,17 +82,17 @@ namespace ExportMobileMp4AddonDll
                 // Any value other than 1 takes the 4:3 defaults.
                 if (1 == nARInfo)
                 {
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultWidth169(out nWidth);
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultHeight169(out nHeight);
+                    SaveEngine.m_ExportMobileMp4Engine.GetDefaultWidth169(out nWidth);
+                    SaveEngine.m_ExportMobileMp4Engine.GetDefaultHeight169(out nHeight);
                 }
                 else
                 {
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultWidth43(out nWidth);
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultHeight43(out nHeight);
+                    SaveEngine.m_ExportMobileMp4Engine.GetDefaultWidth43(out nWidth);
+                    SaveEngine.m_ExportMobileMp4Engine.GetDefaultHeight43(out nHeight);
                 }
 
-                SaveEngine.m_ExportComputermp4Engine.SetVideoFormatWidth(nWidth);
-                SaveEngine.m_ExportComputermp4Engine.SetVideoFormatHeight(nHeight);
+                SaveEngine.m_ExportMobileMp4Engine.SetVideoFormatWidth(nWidth);
+                SaveEngine.m_ExportMobileMp4Engine.SetVideoFormatHeight(nHeight);
 
                 //Update the video settings...
                 string str = Properties.Resources.ExportMobileMp4AddonDllVideoText;
@@ -106,14 +106,14 @@ namespace ExportMobileMp4AddonDll
                 {
                     str += "(4:3), ";
 
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultWidth169(out uiWidth169);
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultHeight169(out uiHeight169);
+                    SaveEngine.m_ExportMobileMp4Engine.GetDefaultWidth169(out uiWidth169);
+                    SaveEngine.m_ExportMobileMp4Engine.GetDefaultHeight169(out uiHeight169);
 
                     str += (uiWidth169.ToString() + " x " + uiHeight169.ToString() + "(16:9)");
                 }
 
                 str += ", ";
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
+                SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatFrameRate(out fFrameRate);
                 str += (fFrameRate.ToString() + " fps");
 
                 VideoSettingLabel.Text = str;
@@ -125,8 +125,8 @@ namespace ExportMobileMp4AddonDll
             float fTotalFileSize = 0;
             // The engine must get the duration before estimating; this is the last value the host
             // sent, or 0 if none was sent.
-            SaveEngine.m_ExportComputermp4Engine.SetTotalTalmedorDuration(m_fTotalTalmedorDuration);
-            SaveEngine.m_ExportComputermp4Engine.GetEstimateFileSize(out fTotalFileSize);
+            SaveEngine.m_ExportMobileMp4Engine.SetTotalTalmedorDuration(m_fTotalTalmedorDuration);
+            SaveEngine.m_ExportMobileMp4Engine.GetEstimateFileSize(out fTotalFileSize);
             return fTotalFileSize;
         }
         //This method will be called when the render has been started, before start
@@ -135,20 +135,20 @@ namespace ExportMobileMp4AddonDll
         {
             // Always returns true, so the save goes ahead after the settings are stored with the
             // host-version flag.
-            SaveEngine.m_ExportComputermp4Engine.StoreSaveSettings(_bOldApp);
+            SaveEngine.m_ExportMobileMp4Engine.StoreSaveSettings(_bOldApp);
             return true;
         }
         //This method returns the path of the save settings file.
         public void GetSaveSettingsFile(out string sPath)
         {
-            SaveEngine.m_ExportComputermp4Engine.GetSaveSettingsFile(out sPath);
+            SaveEngine.m_ExportMobileMp4Engine.GetSaveSettingsFile(out sPath);
         }
         //This method will be called to create a file name with the proper extension.
         public string GetSaveExtension()
         {
             string bstrExt = ".mp4";
             // The out argument replaces ".mp4", so the engine decides the returned extension.
-            SaveEngine.m_ExportComputermp4Engine.GetTalmedorExtension(out bstrExt);
+            SaveEngine.m_ExportMobileMp4Engine.GetTalmedorExtension(out bstrExt);
             return bstrExt;
         }
 
@@ -163,7 +163,7 @@ namespace ExportMobileMp4AddonDll
         //This method will be called back if we need to log usage profile...
         public void LogUsageProfile(UInt32 nTalmedorCount, string bstFilePath)
         {
-            SaveEngine.m_ExportComputermp4Engine.LogUsageProfile(nTalmedorCount, bstFilePath);
+            SaveEngine.m_ExportMobileMp4Engine.LogUsageProfile(nTalmedorCount, bstFilePath);
         }
 
         void UpdateWideScreenTips()
@@ -204,9 +204,9 @@ namespace ExportMobileMp4AddonDll
                 uint uiWidth = 320, uiHeight = 240;
                 System.Single fFrameRate = 30;
 
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out uiHeight);
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uiWidth);
+                SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatFrameRate(out fFrameRate);
+                SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatHeight(out uiHeight);
+                SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatWidth(out uiWidth);
 
                 string str = Properties.Resources.ExportMobileMp4AddonDllVideoText;
                 // Zero digits give sizes like "320", then two digits give the rate, for example
@@ -252,13 +252,13 @@ namespace ExportMobileMp4AddonDll
             uint uiWidth = 0, uiHeight = 0, uiChannel = 0, uiSampSize = 0, uiSampRate = 0;
 
             System.Single fFrameRate = 30f;
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uiWidth);
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out uiHeight);
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
+            SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatWidth(out uiWidth);
+            SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatHeight(out uiHeight);
+            SaveEngine.m_ExportMobileMp4Engine.GetVideoFormatFrameRate(out fFrameRate);
 
-            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatChannel(out uiChannel);
-            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatSampleRate(out uiSampRate);
-            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatSampleSize(out uiSampSize);
+            SaveEngine.m_ExportMobileMp4Engine.GetAudioFormatChannel(out uiChannel);
+            SaveEngine.m_ExportMobileMp4Engine.GetAudioFormatSampleRate(out uiSampRate);
+            SaveEngine.m_ExportMobileMp4Engine.GetAudioFormatSampleSize(out uiSampSize);
 
             // Channel counts other than 1 or 2 are shown as unknown.
             switch (uiChannel)

@@ -8,7 +8,7 @@ namespace ExportMobileMp4AddonDll
         /// <summary>
         /// One engine instance shared by the add-on control and the settings dialog.
         /// </summary>
-        public static ExportMobileMp4AddonLib.MVExportMobileMp4Addon m_ExportComputermp4Engine
+        public static ExportMobileMp4AddonLib.MVExportMobileMp4Addon m_ExportMobileMp4Engine
             = new ExportMobileMp4AddonLib.MVExportMobileMp4AddonClass();
     }
 }

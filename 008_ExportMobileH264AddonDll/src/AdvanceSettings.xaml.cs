@@ -5,7 +5,7 @@ using ExportMobileH264AddonLib;
 
 namespace ExportMobileH264AddonDll
 {
-    public partial class AdvanceSettings : Toolbox.Dialog, System.Windows.Markup.IComponentConnector
+    public partial class AdvanceSettings : Toolbox.Dialog
     {
         public bool m_bSettingChanged;
         public int m_nAspectRatio;
@@ -39,8 +39,8 @@ namespace ExportMobileH264AddonDll
             // Display current settings
             uint uWidth = 960;
             uint uHeight = 720;
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out uHeight);
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uWidth);
+            SaveEngine.m_ExportMobileH264Engine.GetVideoFormatHeight(out uHeight);
+            SaveEngine.m_ExportMobileH264Engine.GetVideoFormatWidth(out uWidth);
             // Matches on width only. 320 and 480 are the small size of each list, and a width not
             // listed selects medium.
             switch (uWidth)
@@ -67,7 +67,7 @@ namespace ExportMobileH264AddonDll
             FrameRateCombo.Items.Add("30.00");
 
             float fFrameRate = 15;
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
+            SaveEngine.m_ExportMobileH264Engine.GetVideoFormatFrameRate(out fFrameRate);
 
             // Only exactly 30 selects "30.00"; any other rate shows as "15.00".
             if (fFrameRate == 30)
@@ -170,12 +170,12 @@ namespace ExportMobileH264AddonDll
             }
 
             // Save its settings to a file
-            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatWidth(uWidth);
-            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatHeight(uHeight);
-            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatFrameRate(fFrameRate);
+            SaveEngine.m_ExportMobileH264Engine.SetVideoFormatWidth(uWidth);
+            SaveEngine.m_ExportMobileH264Engine.SetVideoFormatHeight(uHeight);
+            SaveEngine.m_ExportMobileH264Engine.SetVideoFormatFrameRate(fFrameRate);
             // The chosen values are stored at once. m_bSettingChanged is set only on this path, so
             // the panel refreshes its label only after OK.
-            SaveEngine.m_ExportComputermp4Engine.StoreSaveSettings(false);
+            SaveEngine.m_ExportMobileH264Engine.StoreSaveSettings(false);
             m_bSettingChanged = true;
             this.Close();
         }

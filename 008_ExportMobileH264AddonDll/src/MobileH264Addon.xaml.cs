@@ -8,7 +8,7 @@ using System.Globalization;
 
 namespace ExportMobileH264AddonDll
 {
-    public partial class MobileH264Addon : AddonUserControl, System.Windows.Markup.IComponentConnector
+    public partial class MobileH264Addon : AddonUserControl
     {
         /// <summary>
         /// Starts at 3, which matches neither code compared below (1 or 2), so the first
@@ -61,7 +61,7 @@ namespace ExportMobileH264AddonDll
             int nPrevARInfo = m_nAspectRatio;
             m_nAspectRatio = nARInfo;
 
-            SaveEngine.m_ExportComputermp4Engine.SetAspectRatioType((uint)m_nAspectRatio);
+            SaveEngine.m_ExportMobileH264Engine.SetAspectRatioType((uint)m_nAspectRatio);
             
             // Update wide screen tips
             UpdateWideScreenTips();
@@ -73,16 +73,16 @@ namespace ExportMobileH264AddonDll
                 // 16:9
                 if (1 == nARInfo)
                 {
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultWidth169(out ui32DefaultWidth);
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultHeight169(out ui32DefaultHeight);
+                    SaveEngine.m_ExportMobileH264Engine.GetDefaultWidth169(out ui32DefaultWidth);
+                    SaveEngine.m_ExportMobileH264Engine.GetDefaultHeight169(out ui32DefaultHeight);
                 }
                 else
                 {
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultWidth43(out ui32DefaultWidth);
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultHeight43(out ui32DefaultHeight);
+                    SaveEngine.m_ExportMobileH264Engine.GetDefaultWidth43(out ui32DefaultWidth);
+                    SaveEngine.m_ExportMobileH264Engine.GetDefaultHeight43(out ui32DefaultHeight);
                 }
-                SaveEngine.m_ExportComputermp4Engine.SetVideoFormatWidth(ui32DefaultWidth);
-                SaveEngine.m_ExportComputermp4Engine.SetVideoFormatHeight(ui32DefaultHeight);
+                SaveEngine.m_ExportMobileH264Engine.SetVideoFormatWidth(ui32DefaultWidth);
+                SaveEngine.m_ExportMobileH264Engine.SetVideoFormatHeight(ui32DefaultHeight);
 
                 string sVideoFormat = Properties.Resources.ExportMobileH264AddonDllVideoText;
                 sVideoFormat += ui32DefaultWidth.ToString();
@@ -94,14 +94,14 @@ namespace ExportMobileH264AddonDll
                     // For code 2 the label lists both the 4:3 and the 16:9 default sizes. The
                     // engine already received the 4:3 values above.
                     sVideoFormat += "(4:3), ";
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultWidth169(out ui32DefaultWidth);
-                    SaveEngine.m_ExportComputermp4Engine.GetDefaultHeight169(out ui32DefaultHeight);
+                    SaveEngine.m_ExportMobileH264Engine.GetDefaultWidth169(out ui32DefaultWidth);
+                    SaveEngine.m_ExportMobileH264Engine.GetDefaultHeight169(out ui32DefaultHeight);
                     sVideoFormat += ui32DefaultWidth.ToString() + " x " + ui32DefaultHeight.ToString() + "(16:9)";
                 }
 
                 sVideoFormat += ", ";
                 float fFrameRate;
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
+                SaveEngine.m_ExportMobileH264Engine.GetVideoFormatFrameRate(out fFrameRate);
                 sVideoFormat += fFrameRate.ToString();
                 sVideoFormat += " fps";
 
@@ -115,8 +115,8 @@ namespace ExportMobileH264AddonDll
 
             // Pushed before every estimate, so the result uses the last value given to
             // SetTotalTalmedorDuration.
-            SaveEngine.m_ExportComputermp4Engine.SetTotalTalmedorDuration(m_fTotalTalmedorDuration);
-            SaveEngine.m_ExportComputermp4Engine.GetEstimateFileSize(out fSize);
+            SaveEngine.m_ExportMobileH264Engine.SetTotalTalmedorDuration(m_fTotalTalmedorDuration);
+            SaveEngine.m_ExportMobileH264Engine.GetEstimateFileSize(out fSize);
 
             return fSize;
         }
@@ -128,19 +128,19 @@ namespace ExportMobileH264AddonDll
         public bool CheckBeforeStartSave()
         {
             // Save its settings to a file
-            SaveEngine.m_ExportComputermp4Engine.StoreSaveSettings(_bOldApp);
+            SaveEngine.m_ExportMobileH264Engine.StoreSaveSettings(_bOldApp);
             return true;
         }
 
         public void GetSaveSettingsFile(out string sPath)
         {
-            SaveEngine.m_ExportComputermp4Engine.GetSaveSettingsFile(out sPath);
+            SaveEngine.m_ExportMobileH264Engine.GetSaveSettingsFile(out sPath);
         }
         
         public string GetSaveExtension()
         {
             string sExt = ".mp4"; 
-            SaveEngine.m_ExportComputermp4Engine.GetTalmedorExtension(out sExt);
+            SaveEngine.m_ExportMobileH264Engine.GetTalmedorExtension(out sExt);
             return sExt;
         }
 
@@ -151,7 +151,7 @@ namespace ExportMobileH264AddonDll
 
         public void LogUsageProfile(uint nTalmedorCount, string bstFilePath)
         {
-            SaveEngine.m_ExportComputermp4Engine.LogUsageProfile(nTalmedorCount, bstFilePath);
+            SaveEngine.m_ExportMobileH264Engine.LogUsageProfile(nTalmedorCount, bstFilePath);
         }
         
         #region Handlers for updating UI
@@ -202,9 +202,9 @@ namespace ExportMobileH264AddonDll
                 float fFrameRate = 30;
                 // The dialog already wrote its choices to the engine, so the label is rebuilt from
                 // the engine. The out calls overwrite the defaults above.
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out uHeight);
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uWidth);
+                SaveEngine.m_ExportMobileH264Engine.GetVideoFormatFrameRate(out fFrameRate);
+                SaveEngine.m_ExportMobileH264Engine.GetVideoFormatHeight(out uHeight);
+                SaveEngine.m_ExportMobileH264Engine.GetVideoFormatWidth(out uWidth);
 
                 string sResoluSetting = Properties.Resources.ExportMobileH264AddonDllVideoText;
                 // With zero digits, 640 prints as "640". The value goes back to 2 before the frame
@@ -238,12 +238,12 @@ namespace ExportMobileH264AddonDll
             string sVideoSetting, sAudioSetting, sChannel;
             uint uWidth, uHeight, uChannel, uSampleRate, uSampleSize;
             float fFrameRate, fSample;
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uWidth);
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out uHeight);
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
-            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatChannel(out uChannel);
-            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatSampleRate(out uSampleRate);
-            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatSampleSize(out uSampleSize);
+            SaveEngine.m_ExportMobileH264Engine.GetVideoFormatWidth(out uWidth);
+            SaveEngine.m_ExportMobileH264Engine.GetVideoFormatHeight(out uHeight);
+            SaveEngine.m_ExportMobileH264Engine.GetVideoFormatFrameRate(out fFrameRate);
+            SaveEngine.m_ExportMobileH264Engine.GetAudioFormatChannel(out uChannel);
+            SaveEngine.m_ExportMobileH264Engine.GetAudioFormatSampleRate(out uSampleRate);
+            SaveEngine.m_ExportMobileH264Engine.GetAudioFormatSampleSize(out uSampleSize);
 
             // Only 1 and 2 channels have names; any other count shows the unknown text.
             switch (uChannel)

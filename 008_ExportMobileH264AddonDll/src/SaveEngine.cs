@@ -14,6 +14,6 @@ namespace ExportMobileH264AddonDll
         /// <summary>
         /// One engine instance, shared by the panel and the settings dialog.
         /// </summary>
-        public static ExportMobileH264AddonLib.MVExportMobileH264Addon m_ExportComputermp4Engine = new ExportMobileH264AddonLib.MVExportMobileH264AddonClass();
+        public static ExportMobileH264AddonLib.MVExportMobileH264Addon m_ExportMobileH264Engine = new ExportMobileH264AddonLib.MVExportMobileH264AddonClass();
     }
 }
