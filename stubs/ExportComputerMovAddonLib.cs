@@ -4,14 +4,11 @@ using Stubs;
 
 namespace ExportComputerMovAddonLib
 {
-    /// <summary>
-    /// The panel calls the engine through this name, as through the engine's own interface.
-    /// </summary>
-    public class IMVExportComputerMovAddon : ExportEngine
+    public class MVExportComputerMovAddon : ExportEngine
     {
         private readonly SettingList m_AudioCompressors;
 
-        public IMVExportComputerMovAddon()
+        public MVExportComputerMovAddon()
             : base("ExportComputerMovAddon", ".mov", 640, 480, 1280, 720, 29.97f, 0.1f, 48000, 11)
         {
             float[] bitsPerPixel = { 0.1f, 0.15f, 1.5f };
@@ -79,10 +76,6 @@ namespace ExportComputerMovAddonLib
         {
             nIndex = m_AudioSampleRates.Default;
         }
-    }
-
-    public class MVExportComputerMovAddon : IMVExportComputerMovAddon
-    {
     }
 
     public class MVExportComputerMovAddonClass : MVExportComputerMovAddon

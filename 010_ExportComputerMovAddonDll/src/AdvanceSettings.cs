@@ -51,7 +51,7 @@ namespace ExportComputerMovAddonDll
         /// </summary>
         private void OnWindowLoaded(object sender, RoutedEventArgs e)
         {
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).LoadAdvancedSetting(_bInComputerTab);
+            SaveEngine.m_ExportComputerMovEngine.LoadAdvancedSetting(_bInComputerTab);
             FillComboVideoCompression();
             FillComboFrameSize();
             FillComboFrameRate();
@@ -68,18 +68,18 @@ namespace ExportComputerMovAddonDll
         private void FillComboVideoCompression()
         {
             UInt32 iMaxVideoCompressor;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoCompressorCount(out iMaxVideoCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoCompressorCount(out iMaxVideoCompressor);
 
             string sVideoCompressor;
             // Items are added in engine order starting at 0, so a combo position equals the engine
             // index. OK and Default depend on this. A count of 0 leaves the combo empty.
             for (UInt32 iCnt = 0; iCnt < iMaxVideoCompressor; iCnt++)
             {
-                ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoCompressorAt(iCnt, out sVideoCompressor);
+                SaveEngine.m_ExportComputerMovEngine.GetVideoCompressorAt(iCnt, out sVideoCompressor);
                 ComboVideoCompression.Items.Add(sVideoCompressor);
             }
             UInt32 currentSelectedCompressor;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSelectedVideoCompressor(out currentSelectedCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedVideoCompressor(out currentSelectedCompressor);
             // The engine's selected index is used directly as the combo position.
             ComboVideoCompression.SelectedIndex = (int)currentSelectedCompressor;
         }
@@ -90,17 +90,17 @@ namespace ExportComputerMovAddonDll
         private void FillComboFrameSize()
         {
             UInt32 iMvbVideoSizeCount;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoSizeCount(out iMvbVideoSizeCount);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoSizeCount(out iMvbVideoSizeCount);
 
             string sVideoSize;
             // Same order rule as the compressor list: position equals the engine's size index.
             for (UInt32 iCnt = 0; iCnt < iMvbVideoSizeCount; iCnt++)
             {
-                ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoSizeAt(iCnt, out sVideoSize);
+                SaveEngine.m_ExportComputerMovEngine.GetVideoSizeAt(iCnt, out sVideoSize);
                 ComboFrameSize.Items.Add(sVideoSize);
             }
             UInt32 currentSelectedSize;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSelectedVideoSize(out currentSelectedSize);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedVideoSize(out currentSelectedSize);
             ComboFrameSize.SelectedIndex = (int)currentSelectedSize;
         }
 
@@ -110,16 +110,16 @@ namespace ExportComputerMovAddonDll
         private void FillComboFrameRate()
         {
             UInt32 iMvbVideoFrameRateCount;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoFrameRateCount(out iMvbVideoFrameRateCount);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoFrameRateCount(out iMvbVideoFrameRateCount);
 
             string sVideoFrameRate;
             for (UInt32 iCnt = 0; iCnt < iMvbVideoFrameRateCount; iCnt++)
             {
-                ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoFrameRateAt(iCnt, out sVideoFrameRate);
+                SaveEngine.m_ExportComputerMovEngine.GetVideoFrameRateAt(iCnt, out sVideoFrameRate);
                 ComboFrameRate.Items.Add(sVideoFrameRate);
             }
             UInt32 currentSelectedFrameRate;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSelectedVideoFrameRate(out currentSelectedFrameRate);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedVideoFrameRate(out currentSelectedFrameRate);
             ComboFrameRate.SelectedIndex = (int)currentSelectedFrameRate;
         }
 
@@ -129,16 +129,16 @@ namespace ExportComputerMovAddonDll
         private void FillComboAudioCompression()
         {
             UInt32 iMaxAudioCompressor;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioCompressorCount(out iMaxAudioCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetAudioCompressorCount(out iMaxAudioCompressor);
 
             string sAudioCompressor;
             for (UInt32 iCnt = 0; iCnt < iMaxAudioCompressor; iCnt++)
             {
-                ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioCompressorAt(iCnt, out sAudioCompressor);
+                SaveEngine.m_ExportComputerMovEngine.GetAudioCompressorAt(iCnt, out sAudioCompressor);
                 ComboAudioCompression.Items.Add(sAudioCompressor);
             }
             UInt32 currentSelectedCompressor;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSelectedAudioCompressor(out currentSelectedCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedAudioCompressor(out currentSelectedCompressor);
             ComboAudioCompression.SelectedIndex = (int)currentSelectedCompressor;
         }
 
@@ -148,16 +148,16 @@ namespace ExportComputerMovAddonDll
         private void FillComboSampleRate()
         {
             UInt32 iMvbAudioboSampleRateCount;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioFormatSampleRateCount(out iMvbAudioboSampleRateCount);
+            SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleRateCount(out iMvbAudioboSampleRateCount);
             string sAudioSampleRate;
 
             for (UInt32 iCnt = 0; iCnt < iMvbAudioboSampleRateCount; iCnt++)
             {
-                ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioFormatSampleRateAt(iCnt, out sAudioSampleRate);
+                SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleRateAt(iCnt, out sAudioSampleRate);
                 ComboSampleRate.Items.Add(sAudioSampleRate);
             }
             UInt32 currentSelectedSampleRate;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSelectedAudioFormatSampleRate(out currentSelectedSampleRate);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedAudioFormatSampleRate(out currentSelectedSampleRate);
             ComboSampleRate.SelectedIndex = (int)currentSelectedSampleRate;
         }
         #endregion
@@ -176,11 +176,11 @@ namespace ExportComputerMovAddonDll
 
             // default all selected index to what are the suggested or default in code
             UInt32 iDefVideoCompressor, iDefFrameSize, iDefFrameRate, iDefAudioCompressor, iDefSampleRate;
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultSelectedVideoCompressor(out iDefVideoCompressor);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultSelectedVideoSize(out iDefFrameSize);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultSelectedVideoFrameRate(out iDefFrameRate);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultSelectedAudioCompressor(out iDefAudioCompressor);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultSelectedAudioFormatSampleRate(out iDefSampleRate);
+            SaveEngine.m_ExportComputerMovEngine.GetDefaultSelectedVideoCompressor(out iDefVideoCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetDefaultSelectedVideoSize(out iDefFrameSize);
+            SaveEngine.m_ExportComputerMovEngine.GetDefaultSelectedVideoFrameRate(out iDefFrameRate);
+            SaveEngine.m_ExportComputerMovEngine.GetDefaultSelectedAudioCompressor(out iDefAudioCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetDefaultSelectedAudioFormatSampleRate(out iDefSampleRate);
 
             // This only moves the combo selections. Nothing reaches the engine until OK is
             // clicked.
@@ -209,13 +209,13 @@ namespace ExportComputerMovAddonDll
             UInt32 iSelectedAudioCompressor = (UInt32)ComboAudioCompression.SelectedIndex;
             UInt32 iSelectedSampleRate = (UInt32)ComboSampleRate.SelectedIndex;
 
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetSelectedVideoCompressor(iSelectedVideoCompressor);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetSelectedVideoSize(iSelectedFrameSize);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetSelectedVideoFrameRate(iSelectedFrameRate);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetSelectedAudioCompressor(iSelectedAudioCompressor);
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetSelectedAudioFormatSampleRate(iSelectedSampleRate);
+            SaveEngine.m_ExportComputerMovEngine.SetSelectedVideoCompressor(iSelectedVideoCompressor);
+            SaveEngine.m_ExportComputerMovEngine.SetSelectedVideoSize(iSelectedFrameSize);
+            SaveEngine.m_ExportComputerMovEngine.SetSelectedVideoFrameRate(iSelectedFrameRate);
+            SaveEngine.m_ExportComputerMovEngine.SetSelectedAudioCompressor(iSelectedAudioCompressor);
+            SaveEngine.m_ExportComputerMovEngine.SetSelectedAudioFormatSampleRate(iSelectedSampleRate);
 
-            ((ExportComputerMovAddonLib.IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SaveAdvancedSetting();
+            SaveEngine.m_ExportComputerMovEngine.SaveAdvancedSetting();
             // Closing the window any other way skips the setters and sends nothing to the engine.
             this.Close();
         }

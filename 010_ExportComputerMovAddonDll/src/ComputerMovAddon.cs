@@ -67,8 +67,8 @@ namespace ExportComputerMovAddonDll
         /// </summary>
         public void InitSettings()
         {
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetLanguage(Thread.CurrentThread.CurrentUICulture.ThreeLetterWindowsLanguageName);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).InitSaveSettings();
+            SaveEngine.m_ExportComputerMovEngine.SetLanguage(Thread.CurrentThread.CurrentUICulture.ThreeLetterWindowsLanguageName);
+            SaveEngine.m_ExportComputerMovEngine.InitSaveSettings();
 
             // Sets whether the change-settings link is shown, based on the aspect ratio stored at
             // this point.
@@ -112,19 +112,19 @@ namespace ExportComputerMovAddonDll
             UInt32 iWidth = 0, iHeight = 0, iSampleRate = 0, iSampleSize = 0, iChannel = 0;
             
 
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoFormatFrameRate(out fFrameRate);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoFormatWidth(out iWidth);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoFormatHeight(out iHeight);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoFormatFrameRate(out fFrameRate);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoFormatWidth(out iWidth);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoFormatHeight(out iHeight);
 
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioFormatSampleRate(out iSampleRate);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioFormatSampleSize(out iSampleSize);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioFormatChannel(out iChannel);
+            SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleRate(out iSampleRate);
+            SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleSize(out iSampleSize);
+            SaveEngine.m_ExportComputerMovEngine.GetAudioFormatChannel(out iChannel);
 
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSelectedVideoCompressor(out iMaxVideoCompressor);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoCompressorAt(iMaxVideoCompressor, out sVideoCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedVideoCompressor(out iMaxVideoCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoCompressorAt(iMaxVideoCompressor, out sVideoCompressor);
 
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSelectedAudioCompressor(out iMaxAudioCompressor);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetAudioCompressorAt(iMaxAudioCompressor, out sAudioCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedAudioCompressor(out iMaxAudioCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetAudioCompressorAt(iMaxAudioCompressor, out sAudioCompressor);
 
             // Only 1 and 2 channels have their own text. Any other count shows the unknown text.
             switch (iChannel)
@@ -213,7 +213,7 @@ namespace ExportComputerMovAddonDll
             int iOldAspect = m_nAspectRatio;
             m_nAspectRatio = nARInfo;
             //Set it in engine
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetAspectRatioType((uint)m_nAspectRatio);
+            SaveEngine.m_ExportComputerMovEngine.SetAspectRatioType((uint)m_nAspectRatio);
             UpdateWideScreenTips();
             if (nARInfo != iOldAspect)
             {
@@ -222,17 +222,17 @@ namespace ExportComputerMovAddonDll
                 // Type 1 takes the 16:9 defaults. Every other value takes the 4:3 defaults.
                 if(1 == nARInfo)
                 {
-                    ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultWidth169(out iWidth);
-                    ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultHeight169(out iHeight);
+                    SaveEngine.m_ExportComputerMovEngine.GetDefaultWidth169(out iWidth);
+                    SaveEngine.m_ExportComputerMovEngine.GetDefaultHeight169(out iHeight);
                 }
                 else
                 {
-                    ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultWidth43(out iWidth);
-                    ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultHeight43(out iHeight);
+                    SaveEngine.m_ExportComputerMovEngine.GetDefaultWidth43(out iWidth);
+                    SaveEngine.m_ExportComputerMovEngine.GetDefaultHeight43(out iHeight);
                 }
 
-                ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetVideoFormatWidth(iWidth);
-                ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetVideoFormatHeight(iHeight);
+                SaveEngine.m_ExportComputerMovEngine.SetVideoFormatWidth(iWidth);
+                SaveEngine.m_ExportComputerMovEngine.SetVideoFormatHeight(iHeight);
 
                 float frameRate = 0.0f;
                 string VideoSetting;
@@ -245,12 +245,12 @@ namespace ExportComputerMovAddonDll
                 {
                     VideoSetting += "(4:3), ";
                     uint iWideWidth, iWideHeight;
-                    ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultWidth169(out iWideWidth);
-                    ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetDefaultHeight169(out iWideHeight);
+                    SaveEngine.m_ExportComputerMovEngine.GetDefaultWidth169(out iWideWidth);
+                    SaveEngine.m_ExportComputerMovEngine.GetDefaultHeight169(out iWideHeight);
                     VideoSetting += iWideWidth + " x " + iWideHeight + "(16:9)";
                 }
                 VideoSetting += ", ";
-                ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoFormatFrameRate(out frameRate);
+                SaveEngine.m_ExportComputerMovEngine.GetVideoFormatFrameRate(out frameRate);
                 VideoSetting += frameRate.ToString("f", nfInfo) + Properties.Resources.ExportComputerMovAddonDllfpsText;
                 VideoSettingLabel.Text = VideoSetting;
             }
@@ -263,8 +263,8 @@ namespace ExportComputerMovAddonDll
         public float GetEstimateTalmedorSize()
         {
             float estTalmedorSize = 0.0f;
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).SetTotalTalmedorDuration(m_fTotalTalmedorDuration);
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetEstimateFileSize(out estTalmedorSize);
+            SaveEngine.m_ExportComputerMovEngine.SetTotalTalmedorDuration(m_fTotalTalmedorDuration);
+            SaveEngine.m_ExportComputerMovEngine.GetEstimateFileSize(out estTalmedorSize);
             return estTalmedorSize;
         }
 
@@ -275,7 +275,7 @@ namespace ExportComputerMovAddonDll
         public void GetIsSaveHdFile(out bool bIsSaveHdFile)
         {
             UInt32 uiHeight;
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetVideoFormatHeight(out uiHeight);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoFormatHeight(out uiHeight);
             // Only heights of exactly 720 or 1080 count as HD. Any other height, such as 1088,
             // does not.
             if ((720u == uiHeight) || (1080u == uiHeight))
@@ -293,7 +293,7 @@ namespace ExportComputerMovAddonDll
         /// </summary>
         public bool CheckBeforeStartSave()
         {
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).StoreSaveSettings();
+            SaveEngine.m_ExportComputerMovEngine.StoreSaveSettings();
             // The settings are always stored first, and the result is always true.
             return true;
         }
@@ -304,7 +304,7 @@ namespace ExportComputerMovAddonDll
         /// <param name="sPath"></param>
         public void GetSaveSettingsFile(out string sPath)
         {
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetSaveSettingsFile(out sPath);
+            SaveEngine.m_ExportComputerMovEngine.GetSaveSettingsFile(out sPath);
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace ExportComputerMovAddonDll
         {
             string strTalmedorExt = ".mov"; // As we store extension accordingly so no need to modify the extension further
 
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).GetTalmedorExtension(out strTalmedorExt);
+            SaveEngine.m_ExportComputerMovEngine.GetTalmedorExtension(out strTalmedorExt);
             return strTalmedorExt;
         }
 
@@ -334,7 +334,7 @@ namespace ExportComputerMovAddonDll
         /// <param name="bstFilePath"></param>
         public void LogUsageProfile(uint nTalmedorCount, String bstFilePath)
         {            
-            ((IMVExportComputerMovAddon)SaveEngine.m_ExportComputerMovEngine).LogUsageProfile(nTalmedorCount, bstFilePath, _bInComputerTab);
+            SaveEngine.m_ExportComputerMovEngine.LogUsageProfile(nTalmedorCount, bstFilePath, _bInComputerTab);
         }
 
         /// <summary>
