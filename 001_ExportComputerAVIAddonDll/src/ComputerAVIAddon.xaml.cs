@@ -205,7 +205,7 @@ namespace ExportComputerAVIAddonDll
             SaveEngine.m_ExportComputerAVIEngine.GetVideoFormatHeight(out nFrameHeight);
 
             // Only the height decides: 720 or 1080 counts as HD, whatever the width.
-            if (720 == (int)nFrameHeight || 1080 == (int)nFrameHeight)
+            if (720 == nFrameHeight || 1080 == nFrameHeight)
             {
                 bIsSaveHdFile = true;
             }

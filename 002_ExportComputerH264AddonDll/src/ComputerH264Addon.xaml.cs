@@ -260,7 +260,7 @@ namespace ExportComputerH264AddonDll
 
                 // Converts Hz to kHz. With nfInfo's one decimal digit, 44100 shows as "44.1" and
                 // 48000 as "48.0".
-                float fSampleRate = (float)((float)uSampleRate / 1000.0f);
+                float fSampleRate = uSampleRate / 1000.0f;
 
                 strAudioSetting = Properties.Resources.ExportComputerH264AddonDllAudioText + fSampleRate.ToString("f", nfInfo) + Properties.Resources.ExportComputerH264AddonDllkHzText + strChannelType;
 
@@ -349,7 +349,7 @@ namespace ExportComputerH264AddonDll
                     break;
             }
 
-            float fSampleRate = (float)((float)uSampleRate / 1000.0f);
+            float fSampleRate = uSampleRate / 1000.0f;
 
             strAudioSetting = Properties.Resources.ExportComputerH264AddonDllAudioText + fSampleRate.ToString("f", nfInfo) + Properties.Resources.ExportComputerH264AddonDllkHzText + strChannelType;
 

@@ -275,7 +275,7 @@ namespace ExportMobileMp4AddonDll
             }
 
             //Audio kHz = uiSampRate / 1000;
-            float fkHz = (float)(uiSampRate / 1000.0f);
+            float fkHz = uiSampRate / 1000.0f;
 
             // The rate uses the shared 2-digit format, for example "30.00".
             strVideo = (Properties.Resources.ExportMobileMp4AddonDllVideoText + uiWidth.ToString() +

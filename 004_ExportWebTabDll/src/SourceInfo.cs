@@ -214,21 +214,21 @@ namespace ExportWebTabDll
             numFmtInfo.NumberDecimalDigits = 2;
             if (nMediaCapacity >= (1024 * 1024 * (long)1024))
             {
-                double num = ((double)(nMediaCapacity / 1.073741824E+09));
+                double num = nMediaCapacity / 1.073741824E+09;
                 string str1 = String.Format("{0:0.0}", num);
                 str1 = str1 + " GB";
                 return str1;
             }
             else if (nMediaCapacity >= (1024 * (long)1024))
             {
-                double num = ((double)(nMediaCapacity / 1.048576E+06));
+                double num = nMediaCapacity / 1.048576E+06;
                 string str1 = num.ToString("f", numFmtInfo);
                 str1 = str1 + " MB";
                 return str1;
             }
             else
             {
-                double num = ((double)(nMediaCapacity / 1024.0));
+                double num = nMediaCapacity / 1024.0;
                 string str1 = num.ToString("f", numFmtInfo);
                 str1 = str1 + " KB";
                 return str1;
