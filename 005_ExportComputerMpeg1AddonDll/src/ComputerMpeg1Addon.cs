@@ -88,8 +88,7 @@ namespace ExportComputerMpeg1AddonDll
 
                 float fFrameRate;
                 SaveEngine.m_ExportComputerMpeg1Engine.GetVideoFormatFrameRate(out fFrameRate);
-                string str = fFrameRate.ToString();
-                strText += str + global::ExportComputerMpeg1AddonDll.Properties.Resources.ExportComputerMpeg1AddonDllfpsText;
+                strText += fFrameRate.ToString() + global::ExportComputerMpeg1AddonDll.Properties.Resources.ExportComputerMpeg1AddonDllfpsText;
 
                 VideoSettingLabel.Text = strText;
             }
@@ -202,10 +201,10 @@ namespace ExportComputerMpeg1AddonDll
                 SaveEngine.m_ExportComputerMpeg1Engine.GetVideoFormatHeight(out nHeight);
                 SaveEngine.m_ExportComputerMpeg1Engine.GetVideoFormatWidth(out nWidth);
 
-                float WidthFrameRate;
-                SaveEngine.m_ExportComputerMpeg1Engine.GetVideoFormatFrameRate(out WidthFrameRate);
+                float fFrameRate;
+                SaveEngine.m_ExportComputerMpeg1Engine.GetVideoFormatFrameRate(out fFrameRate);
 
-                VideoSettingLabel.Text = global::ExportComputerMpeg1AddonDll.Properties.Resources.ExportComputerMpeg1AddonDllVideoText + nWidth.ToString() + " x " + nHeight.ToString() + ", " + WidthFrameRate.ToString() + global::ExportComputerMpeg1AddonDll.Properties.Resources.ExportComputerMpeg1AddonDllfpsText;
+                VideoSettingLabel.Text = global::ExportComputerMpeg1AddonDll.Properties.Resources.ExportComputerMpeg1AddonDllVideoText + nWidth.ToString() + " x " + nHeight.ToString() + ", " + fFrameRate.ToString() + global::ExportComputerMpeg1AddonDll.Properties.Resources.ExportComputerMpeg1AddonDllfpsText;
             }
             else
             {

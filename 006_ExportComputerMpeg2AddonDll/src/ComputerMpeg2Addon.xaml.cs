@@ -93,7 +93,7 @@ namespace ExportComputerMpeg2AddonDll
                 uint nSampleRate;
                 SaveEngine.m_ExportComputerMpeg2Engine.GetAudioFormatSampleRate( out nSampleRate);
                
-                string sSampleRate;
+                string sAudioSetting;
                 switch(nChannel)
                 {
                 case 1:
@@ -110,11 +110,11 @@ namespace ExportComputerMpeg2AddonDll
                 }
 
                 //get sample rate in kHz
-                float nSecondFormat;
-                nSecondFormat = (float)((float)nSampleRate / 1000f);
-                sSampleRate = Properties.Resources.ExportComputerMpeg2AddonDllAudioText + nSecondFormat.ToString("f", nfInfo)
+                float fSampleRate;
+                fSampleRate = nSampleRate / 1000f;
+                sAudioSetting = Properties.Resources.ExportComputerMpeg2AddonDllAudioText + fSampleRate.ToString("f", nfInfo)
                                 + Properties.Resources.ExportComputerMpeg2AddonDllkHzText + sChannel;
-                LabelAudio.Text = sSampleRate;
+                LabelAudio.Text = sAudioSetting;
             }
 
 
@@ -261,7 +261,7 @@ namespace ExportComputerMpeg2AddonDll
             uint nSampleRate;
             SaveEngine.m_ExportComputerMpeg2Engine.GetAudioFormatSampleRate( out nSampleRate);
 
-            string sSampleRateAndBitrate;
+            string sAudioSetting;
 
             switch( nChannel )
             {
@@ -279,13 +279,13 @@ namespace ExportComputerMpeg2AddonDll
             }
 
             //get sample rate in kHz
-            float nSecondFormat;
+            float fSampleRate;
             // Same conversion as in the dialog path: Hz to kHz with one decimal.
-            nSecondFormat = (float)((float)nSampleRate / 1000f);
-            sSampleRateAndBitrate = Properties.Resources.ExportComputerMpeg2AddonDllAudioText + nSecondFormat.ToString("f", nfInfo)
+            fSampleRate = nSampleRate / 1000f;
+            sAudioSetting = Properties.Resources.ExportComputerMpeg2AddonDllAudioText + fSampleRate.ToString("f", nfInfo)
                                   + Properties.Resources.ExportComputerMpeg2AddonDllkHzText + sChannel;
 
-            LabelAudio.Text = sSampleRateAndBitrate;
+            LabelAudio.Text = sAudioSetting;
            
         }
 

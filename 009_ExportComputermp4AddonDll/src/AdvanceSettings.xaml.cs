@@ -83,10 +83,10 @@ namespace ExportComputermp4AddonDll
             FrameRateCombo.Items.Add("15.00");
 	        FrameRateCombo.Items.Add("30.00");
 
-            float nCurFrameRate = 15.0f;
-            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out nCurFrameRate);
+            float fCurFrameRate = 15.0f;
+            SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fCurFrameRate);
             // Exact float match: any stored rate other than 30 shows as 15.
-            if (nCurFrameRate == 30.0f)
+            if (fCurFrameRate == 30.0f)
             {
                 FrameRateCombo.SelectedIndex = 1;
             }
@@ -114,7 +114,7 @@ namespace ExportComputermp4AddonDll
             uint nWidth = 640;
             uint nHeight = 480;
             // Stays 15 unless the second rate item is selected.
-            float nFrameRate = 15.0f;
+            float fFrameRate = 15.0f;
 
             int nSelIndex = FrameSizeCombo.SelectedIndex;
             switch (nSelIndex)
@@ -168,14 +168,14 @@ namespace ExportComputermp4AddonDll
 
             if (1 == FrameRateCombo.SelectedIndex)
             {
-                nFrameRate = 30.0f;
+                fFrameRate = 30.0f;
 
             }
 
             //set the video size
             SaveEngine.m_ExportComputermp4Engine.SetVideoFormatWidth(nWidth);
             SaveEngine.m_ExportComputermp4Engine.SetVideoFormatHeight(nHeight);
-            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatFrameRate(nFrameRate);
+            SaveEngine.m_ExportComputermp4Engine.SetVideoFormatFrameRate(fFrameRate);
 
             //tell engine to store those changes
             SaveEngine.m_ExportComputermp4Engine.StoreSaveSettings(false);

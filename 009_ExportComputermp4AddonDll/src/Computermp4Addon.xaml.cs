@@ -161,8 +161,8 @@ namespace ExportComputermp4AddonDll
             {
                 uint nCurWidth = 320;
                 uint nCurHeight = 240;
-                float nCurFrameRate = 30.0f;
-                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out nCurFrameRate);
+                float fCurFrameRate = 30.0f;
+                SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fCurFrameRate);
                 SaveEngine.m_ExportComputermp4Engine.GetVideoFormatHeight(out nCurHeight);
                 SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out nCurWidth);
                 string text = Properties.Resources.ExportMobileMp4AddonDllVideoText;
@@ -174,7 +174,7 @@ namespace ExportComputermp4AddonDll
                 text += nCurHeight.ToString("f", m_NumberFormatInfo);
                 text += ", ";
                 m_NumberFormatInfo.NumberDecimalDigits = 2;
-                text += nCurFrameRate.ToString("f", m_NumberFormatInfo);
+                text += fCurFrameRate.ToString("f", m_NumberFormatInfo);
                 text += Properties.Resources.ExportMobileMp4AddonDllfpsText;
 
                 VideoSettingLabel.Text = text;
@@ -193,7 +193,7 @@ namespace ExportComputermp4AddonDll
         private void DisplayAudioVideoSettings()
         {
             String sVideoText, sAudioText, sAudioChannelText;
-            uint uiWidth, uiHeight, uiChannel, uiSamplRate, uiSampleSize;
+            uint uiWidth, uiHeight, uiChannel, uiSampleRate, uiSampleSize;
             float fFrameRate;
 
             SaveEngine.m_ExportComputermp4Engine.GetVideoFormatWidth(out uiWidth);
@@ -201,7 +201,7 @@ namespace ExportComputermp4AddonDll
             SaveEngine.m_ExportComputermp4Engine.GetVideoFormatFrameRate(out fFrameRate);
 
             SaveEngine.m_ExportComputermp4Engine.GetAudioFormatChannel(out uiChannel);
-            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatSampleRate(out uiSamplRate);
+            SaveEngine.m_ExportComputermp4Engine.GetAudioFormatSampleRate(out uiSampleRate);
             SaveEngine.m_ExportComputermp4Engine.GetAudioFormatSampleSize(out uiSampleSize);
 
             // Only 1 and 2 channels have names; any other count shows the unknown text.
@@ -220,7 +220,7 @@ namespace ExportComputermp4AddonDll
 
             float fSampleRate;
             // Hz to kHz, for example 44100 becomes 44.1.
-            fSampleRate = (float)((float)(uiSamplRate) / 1000.0);
+            fSampleRate = (float)(uiSampleRate / 1000.0);
 
             sVideoText = Properties.Resources.ExportMobileMp4AddonDllVideoText
                     + uiWidth.ToString() + " x " + uiHeight.ToString() + ", "

@@ -89,12 +89,12 @@ namespace ExportComputerMovAddonDll
         /// </summary>        
         private void FillComboFrameSize()
         {
-            UInt32 iMvbVideoSizeCount;
-            SaveEngine.m_ExportComputerMovEngine.GetVideoSizeCount(out iMvbVideoSizeCount);
+            UInt32 iVideoSizeCount;
+            SaveEngine.m_ExportComputerMovEngine.GetVideoSizeCount(out iVideoSizeCount);
 
             string sVideoSize;
             // Same order rule as the compressor list: position equals the engine's size index.
-            for (UInt32 iCnt = 0; iCnt < iMvbVideoSizeCount; iCnt++)
+            for (UInt32 iCnt = 0; iCnt < iVideoSizeCount; iCnt++)
             {
                 SaveEngine.m_ExportComputerMovEngine.GetVideoSizeAt(iCnt, out sVideoSize);
                 ComboFrameSize.Items.Add(sVideoSize);
@@ -109,11 +109,11 @@ namespace ExportComputerMovAddonDll
         /// </summary>
         private void FillComboFrameRate()
         {
-            UInt32 iMvbVideoFrameRateCount;
-            SaveEngine.m_ExportComputerMovEngine.GetVideoFrameRateCount(out iMvbVideoFrameRateCount);
+            UInt32 iVideoFrameRateCount;
+            SaveEngine.m_ExportComputerMovEngine.GetVideoFrameRateCount(out iVideoFrameRateCount);
 
             string sVideoFrameRate;
-            for (UInt32 iCnt = 0; iCnt < iMvbVideoFrameRateCount; iCnt++)
+            for (UInt32 iCnt = 0; iCnt < iVideoFrameRateCount; iCnt++)
             {
                 SaveEngine.m_ExportComputerMovEngine.GetVideoFrameRateAt(iCnt, out sVideoFrameRate);
                 ComboFrameRate.Items.Add(sVideoFrameRate);
@@ -147,11 +147,11 @@ namespace ExportComputerMovAddonDll
         /// </summary>
         private void FillComboSampleRate()
         {
-            UInt32 iMvbAudioboSampleRateCount;
-            SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleRateCount(out iMvbAudioboSampleRateCount);
+            UInt32 iAudioSampleRateCount;
+            SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleRateCount(out iAudioSampleRateCount);
             string sAudioSampleRate;
 
-            for (UInt32 iCnt = 0; iCnt < iMvbAudioboSampleRateCount; iCnt++)
+            for (UInt32 iCnt = 0; iCnt < iAudioSampleRateCount; iCnt++)
             {
                 SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleRateAt(iCnt, out sAudioSampleRate);
                 ComboSampleRate.Items.Add(sAudioSampleRate);

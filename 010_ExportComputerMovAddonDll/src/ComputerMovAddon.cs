@@ -107,7 +107,7 @@ namespace ExportComputerMovAddonDll
         private void DisplayVideoAudioSettings()
         {
             string sVideoSetting, sAudioSetting, sChannel, sVideoCompressor, sAudioCompressor;
-            UInt32 iMaxVideoCompressor, iMaxAudioCompressor;
+            UInt32 iSelectedVideoCompressor, iSelectedAudioCompressor;
             float fFrameRate = 0.0f;
             UInt32 iWidth = 0, iHeight = 0, iSampleRate = 0, iSampleSize = 0, iChannel = 0;
             
@@ -120,11 +120,11 @@ namespace ExportComputerMovAddonDll
             SaveEngine.m_ExportComputerMovEngine.GetAudioFormatSampleSize(out iSampleSize);
             SaveEngine.m_ExportComputerMovEngine.GetAudioFormatChannel(out iChannel);
 
-            SaveEngine.m_ExportComputerMovEngine.GetSelectedVideoCompressor(out iMaxVideoCompressor);
-            SaveEngine.m_ExportComputerMovEngine.GetVideoCompressorAt(iMaxVideoCompressor, out sVideoCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedVideoCompressor(out iSelectedVideoCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetVideoCompressorAt(iSelectedVideoCompressor, out sVideoCompressor);
 
-            SaveEngine.m_ExportComputerMovEngine.GetSelectedAudioCompressor(out iMaxAudioCompressor);
-            SaveEngine.m_ExportComputerMovEngine.GetAudioCompressorAt(iMaxAudioCompressor, out sAudioCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetSelectedAudioCompressor(out iSelectedAudioCompressor);
+            SaveEngine.m_ExportComputerMovEngine.GetAudioCompressorAt(iSelectedAudioCompressor, out sAudioCompressor);
 
             // Only 1 and 2 channels have their own text. Any other count shows the unknown text.
             switch (iChannel)
@@ -235,24 +235,24 @@ namespace ExportComputerMovAddonDll
                 SaveEngine.m_ExportComputerMovEngine.SetVideoFormatHeight(iHeight);
 
                 float frameRate = 0.0f;
-                string VideoSetting;
+                string sVideoSetting;
                 // This text leaves out the compressor name, unlike DisplayVideoAudioSettings. Type
                 // 2 lists both sizes, for example "W x H(4:3), W2 x H2(16:9), 25.00" followed by
                 // the fps text.
-                VideoSetting = Properties.Resources.ExportComputerMovAddonDllVideoText + iWidth + " x " + iHeight;
+                sVideoSetting = Properties.Resources.ExportComputerMovAddonDllVideoText + iWidth + " x " + iHeight;
 
                 if (2 == nARInfo)
                 {
-                    VideoSetting += "(4:3), ";
+                    sVideoSetting += "(4:3), ";
                     uint iWideWidth, iWideHeight;
                     SaveEngine.m_ExportComputerMovEngine.GetDefaultWidth169(out iWideWidth);
                     SaveEngine.m_ExportComputerMovEngine.GetDefaultHeight169(out iWideHeight);
-                    VideoSetting += iWideWidth + " x " + iWideHeight + "(16:9)";
+                    sVideoSetting += iWideWidth + " x " + iWideHeight + "(16:9)";
                 }
-                VideoSetting += ", ";
+                sVideoSetting += ", ";
                 SaveEngine.m_ExportComputerMovEngine.GetVideoFormatFrameRate(out frameRate);
-                VideoSetting += frameRate.ToString("f", nfInfo) + Properties.Resources.ExportComputerMovAddonDllfpsText;
-                VideoSettingLabel.Text = VideoSetting;
+                sVideoSetting += frameRate.ToString("f", nfInfo) + Properties.Resources.ExportComputerMovAddonDllfpsText;
+                VideoSettingLabel.Text = sVideoSetting;
             }
         }
 
