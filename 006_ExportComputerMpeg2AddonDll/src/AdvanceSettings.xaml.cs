@@ -32,9 +32,9 @@ namespace ExportComputerMpeg2AddonDll
 
             for (uint i = 0; i < nVSNum; i++)
             {
-                string temp;
-                SaveEngine.m_ExportComputerMpeg2Engine.GetVideoSizeAt(i, out temp);
-                ComboFrameSizeRate.Items.Add(temp);
+                string sVideoSize;
+                SaveEngine.m_ExportComputerMpeg2Engine.GetVideoSizeAt(i, out sVideoSize);
+                ComboFrameSizeRate.Items.Add(sVideoSize);
             }
 
             uint nSelVSIndex;

@@ -78,10 +78,10 @@ namespace ExportComputerMpeg2AddonDll
                 ////refresh text
                 uint nIndex;
                 SaveEngine.m_ExportComputerMpeg2Engine.GetSelectedVideoSize(out nIndex);
-                string temp_Size;
-                SaveEngine.m_ExportComputerMpeg2Engine.GetVideoSizeAt(nIndex, out temp_Size);
+                string sVideoSize;
+                SaveEngine.m_ExportComputerMpeg2Engine.GetVideoSizeAt(nIndex, out sVideoSize);
 
-                VideoSettingLabel.Text = Properties.Resources.ExportComputerMpeg2AddonDllVideoText + temp_Size;
+                VideoSettingLabel.Text = Properties.Resources.ExportComputerMpeg2AddonDllVideoText + sVideoSize;
 
                 DisplayTip();
 
@@ -229,11 +229,11 @@ namespace ExportComputerMpeg2AddonDll
             //video info: frame size and frame rate
             uint nIndex;
             SaveEngine.m_ExportComputerMpeg2Engine.GetSelectedVideoSize(out nIndex);
-            string temp_Size;
-            SaveEngine.m_ExportComputerMpeg2Engine.GetVideoSizeAt(nIndex, out temp_Size);
+            string sVideoSize;
+            SaveEngine.m_ExportComputerMpeg2Engine.GetVideoSizeAt(nIndex, out sVideoSize);
             // When the engine has no size string for the selected index, the label is built from
             // the raw width, height and frame rate instead.
-            if(temp_Size == null || temp_Size.Trim() == "")
+            if(sVideoSize == null || sVideoSize.Trim() == "")
             {
                 uint nHeight;
                 SaveEngine.m_ExportComputerMpeg2Engine.GetVideoFormatHeight( out nHeight);
@@ -250,7 +250,7 @@ namespace ExportComputerMpeg2AddonDll
             }
             else
             {
-                VideoSettingLabel.Text = Properties.Resources.ExportComputerMpeg2AddonDllVideoText + temp_Size;
+                VideoSettingLabel.Text = Properties.Resources.ExportComputerMpeg2AddonDllVideoText + sVideoSize;
             }
 
             //_AudioChannelCount, _AudioSampleRate
