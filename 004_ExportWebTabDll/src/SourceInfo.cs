@@ -215,23 +215,17 @@ namespace ExportWebTabDll
             if (nMediaCapacity >= (1024 * 1024 * (long)1024))
             {
                 double num = nMediaCapacity / 1.073741824E+09;
-                string str1 = String.Format("{0:0.0}", num);
-                str1 = str1 + " GB";
-                return str1;
+                return String.Format("{0:0.0}", num) + " GB";
             }
             else if (nMediaCapacity >= (1024 * (long)1024))
             {
                 double num = nMediaCapacity / 1.048576E+06;
-                string str1 = num.ToString("f", numFmtInfo);
-                str1 = str1 + " MB";
-                return str1;
+                return num.ToString("f", numFmtInfo) + " MB";
             }
             else
             {
                 double num = nMediaCapacity / 1024.0;
-                string str1 = num.ToString("f", numFmtInfo);
-                str1 = str1 + " KB";
-                return str1;
+                return num.ToString("f", numFmtInfo) + " KB";
             }
         }
     }
